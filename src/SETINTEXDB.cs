@@ -1,0 +1,8 @@
+using System.Data;
+
+namespace INTEX.DataBase
+{
+    public class SETINTEXDB : DataSet
+    {
+    }
+}
