@@ -130,8 +130,7 @@ namespace WPFExcelReport
                 // This replaces the ExcelFile value taken in the constructor.
                 strExcelFile = "GARRALIA\\GARRALIAStandard.xls";
 
-                // Month and day are not padded here, unlike Today, so the name length varies.
-                string today = System.DateTime.Now.Year.ToString() + System.DateTime.Now.Month.ToString() + System.DateTime.Now.Day.ToString();
+                string today = Today;
                 filename = "AB" + today;
 
                 exAgent.CheckWorkBook(this.filename);
@@ -171,13 +170,16 @@ namespace WPFExcelReport
                 // Passes 5 and 1 in place of the defaults 4 and 1.
                 FillInExcelData(null, dsSource,5,1);
                 string filename = exAgent.FileName;
-                // The workbook is closed here so LocalFile can move the saved file.
                 exAgent.Save("");
-                exAgent.Close();
             }
             catch (Exception ex)
             {
                 Tracer.Error(ex.StackTrace, ex);
+            }
+            finally
+            {
+                // The workbook is closed here, also after an error, so LocalFile can move the saved file.
+                exAgent.Close();
             }
             // This is empty if Open or CreateNewSheet threw. The caller's Move then throws and the
             // error is logged there.

@@ -90,7 +90,7 @@ namespace WPFExcelReport
 
         public void Close()
         {
-            workbook.Close();
+            workbook?.Close();
             workbook = null;
         }
 

@@ -62,7 +62,7 @@ namespace WPFExcelReport.Tests
         public void WriteExcelReportSavesAPositionARowFromRow5()
         {
             DateTime now = DateTime.Now;
-            string orderno = "AB" + now.Year + now.Month + now.Day + ".xls";
+            string orderno = "AB" + now.ToString("yyyyMMdd") + ".xls";
             string report = @"C:\IntexReport\Planning\" + orderno;
             File.Delete(report);
             Dictionary<string, object> dicParamater = new Dictionary<string, object>
