@@ -15,9 +15,9 @@ namespace WPFExcelReport
 
         }
 
-        public BaseReport(Dictionary<string, object> dicParamater)
+        public BaseReport(Dictionary<string, object> dicParameter)
         {
-            dsSource = (DataSet)dicParamater["dsSource"];
+            dsSource = (DataSet)dicParameter["dsSource"];
         }
 
         public string Right(string value, int length)

@@ -19,7 +19,7 @@ namespace WPFExcelReport
 
         public IntexReptServBLClient proxy;
 
-        private Dictionary<string, object> dicParamater;
+        private Dictionary<string, object> dicParameter;
         public DataSet dsResult;
 
         private string ABPAUFFKRS;
@@ -54,24 +54,24 @@ namespace WPFExcelReport
         
         }
 
-        public DORBEVELReport(Dictionary<string, object> dicParamater)
-            : base(dicParamater)
+        public DORBEVELReport(Dictionary<string, object> dicParameter)
+            : base(dicParameter)
         {
             // The dictionary must hold DocType, Company and ExcelFile. A missing key throws
             // KeyNotFoundException.
-            this.DocType = dicParamater["DocType"].ToString().Trim();
-            this.strCompany = dicParamater["Company"].ToString().Trim();
-            this.strExcelFile = dicParamater["ExcelFile"].ToString().Trim();
+            this.DocType = dicParameter["DocType"].ToString().Trim();
+            this.strCompany = dicParameter["Company"].ToString().Trim();
+            this.strExcelFile = dicParameter["ExcelFile"].ToString().Trim();
         }
 
-        public void FillInExcelData(ArrayList columns, DataSet setSoruce, int xStart = 4, int yStart = 1)
+        public void FillInExcelData(ArrayList columns, DataSet setSource, int xStart = 4, int yStart = 1)
         {
             try
             {
                 int start_x = xStart;
                 int start_y = yStart;
 
-                DataTable table = setSoruce.Tables["ABPOS"];
+                DataTable table = setSource.Tables["ABPOS"];
                 DataTable outtable = new DataTable();
 
                 outtable.Columns.Add("FACTORY", typeof(string));
@@ -190,10 +190,10 @@ namespace WPFExcelReport
         /// <summary>
         /// 写完数据以后保存，然后在本地打开
         /// </summary>
-        /// <param name="ordernumer"></param>
-        private void LocalFile(string ordernumer)
+        /// <param name="ordernumber"></param>
+        private void LocalFile(string ordernumber)
         {
-            string orderno = ordernumer + ".xls";
+            string orderno = ordernumber + ".xls";
             string Tempfile = @"C:\Windows\Temp\" + orderno;
             string destPath = "";
             try

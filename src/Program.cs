@@ -44,12 +44,12 @@ namespace WPFExcelReport
                     Console.WriteLine(string.Join("\t", position.ItemArray));
                 }
             }
-            Dictionary<string, object> dicParamater = new Dictionary<string, object>();
-            dicParamater["DocType"] = "AB";
-            dicParamater["Company"] = "GARRALIA";
-            dicParamater["ExcelFile"] = "GARRALIA\\GARRALIAStandard.xls";
-            dicParamater["dsSource"] = dsResult;
-            new DORBEVELReport(dicParamater).WriteExcelReport("xls");
+            Dictionary<string, object> dicParameter = new Dictionary<string, object>();
+            dicParameter["DocType"] = "AB";
+            dicParameter["Company"] = "GARRALIA";
+            dicParameter["ExcelFile"] = "GARRALIA\\GARRALIAStandard.xls";
+            dicParameter["dsSource"] = dsResult;
+            new DORBEVELReport(dicParameter).WriteExcelReport("xls");
         }
     }
 }

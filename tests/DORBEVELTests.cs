@@ -65,12 +65,12 @@ namespace WPFExcelReport.Tests
             string orderno = "AB" + now.ToString("yyyyMMdd") + ".xls";
             string report = @"C:\IntexReport\Planning\" + orderno;
             File.Delete(report);
-            Dictionary<string, object> dicParamater = new Dictionary<string, object>
+            Dictionary<string, object> dicParameter = new Dictionary<string, object>
             {
                 { "DocType", "AB" }, { "Company", "GARRALIA" }, { "ExcelFile", "GARRALIA\\GARRALIAStandard.xls" },
                 { "dsSource", Data().BuildData(Filter()) }
             };
-            new DORBEVELReport(dicParamater).WriteExcelReport("xls");
+            new DORBEVELReport(dicParameter).WriteExcelReport("xls");
 
             Assert.False(File.Exists(Path.Combine(Path.GetTempPath(), orderno)));
             // Mono's MONO_IOMAP maps backslashes only where a file is opened, so the report was moved to a
