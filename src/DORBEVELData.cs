@@ -132,7 +132,7 @@ namespace WPFExcelReport
         /// </summary>
         public DataSet BuildData(DataRow dwInput)
         {
-            DataSet n_ds_Head = new DataSet(); ;
+            DataSet n_ds_Head;
             DataSet ds_send_to_AX = new DataSet();      // 此變數 要傳到 AX 去用的
             try
             {

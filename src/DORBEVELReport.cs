@@ -68,9 +68,6 @@ namespace WPFExcelReport
         {
             try
             {
-                int start_x = xStart;
-                int start_y = yStart;
-
                 DataTable table = setSource.Tables["ABPOS"];
                 DataTable outtable = new DataTable();
 
@@ -130,8 +127,7 @@ namespace WPFExcelReport
                 // This replaces the ExcelFile value taken in the constructor.
                 strExcelFile = "GARRALIA\\GARRALIAStandard.xls";
 
-                string today = Today;
-                filename = "AB" + today;
+                filename = "AB" + Today;
 
                 exAgent.CheckWorkBook(this.filename);
 
@@ -151,25 +147,19 @@ namespace WPFExcelReport
         private string CreateFile(string orderno)
         {
             string fileName = "";
-            string xmordno = "";
             string numb = "AB0305DOC";
             string startupPath = Path.Combine(ReflectionStudio.Core.PathHelper.ApplicationPath, "Report\\GARRALIA\\GARRALIAStandard.xls");
             try
             {
-                string Todaydate = "";
-
-                xmordno = orderno;
                 exAgent.Open(startupPath);
 
                 exAgent.Company = this.strCompany;
                 exAgent.strExcelFile = this.strExcelFile;
 
-                string sheetname = orderno;
-                exAgent.CreateNewSheet(sheetname, numb, orderno.Replace(".xls",""), Todaydate, "");
+                exAgent.CreateNewSheet(orderno, numb, orderno.Replace(".xls",""), "", "");
                 fileName = exAgent.FileName;
                 // Passes 5 and 1 in place of the defaults 4 and 1.
                 FillInExcelData(null, dsSource,5,1);
-                string filename = exAgent.FileName;
                 exAgent.Save("");
             }
             catch (Exception ex)
